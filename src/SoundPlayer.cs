@@ -1,0 +1,21 @@
+using UnityEngine;
+
+public class SoundPlayer : MonoBehaviour
+{
+    private AudioSource audSou;
+    // Start is called before the first frame update
+    void Start()
+    {
+        audSou = GetComponent<AudioSource>();
+    }
+
+    // Update is called once per frame
+    void Update()
+    {
+        // The source must start playing by the first Update, or its object is destroyed at once.
+        if(!audSou.isPlaying)
+        {
+            Destroy(this.gameObject);
+        }
+    }
+}
