@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Globalization;
 using UnityEngine;
 using Xunit;
@@ -40,5 +41,23 @@ static class Play
     public static void Aim(float x, float y) =>
         Run(string.Format(CultureInfo.InvariantCulture, "mouse {0} {1}", 960f + x * 108f, 540f + y * 108f));
 
-    public static int Count(string name) => System.Array.FindAll(Engine.Roots(), o => o.name == name).Length;
+    /// <summary>Every active object of that name, at any depth.</summary>
+    public static List<GameObject> All(string name)
+    {
+        var found = new List<GameObject>();
+        void Visit(Transform t)
+        {
+            if (!t.gameObject.activeSelf)
+                return;
+            if (t.name == name)
+                found.Add(t.gameObject);
+            for (int i = 0; i < t.childCount; i++)
+                Visit(t.GetChild(i));
+        }
+        foreach (var root in Engine.Roots())
+            Visit(root.transform);
+        return found;
+    }
+
+    public static int Count(string name) => All(name).Count;
 }
