@@ -21,8 +21,8 @@ public class DebugTestingUpgrades : MonoBehaviour
         if (Input.GetKeyDown(KeyCode.F2))
         {
             Debug.Log("Player Health was " + GameManager.Instance.CurrentHealth);
-            // Subtracts 1 from current health, though the log calls it a heal.
-            GameManager.Instance.CurrentHealth -= 1;
+            // Heals 1; the CurrentHealth setter caps it at MaxHealth.
+            GameManager.Instance.CurrentHealth += 1;
             Debug.Log("Player healed for 1, new current HP " + GameManager.Instance.CurrentHealth);
         }
         if (Input.GetKeyDown(KeyCode.F3))
@@ -38,9 +38,8 @@ public class DebugTestingUpgrades : MonoBehaviour
         if (Input.GetKeyDown(KeyCode.F5))
         {
             GameManager.Instance.UpgradeMeleeAttackSize(0.5f);
-            // This changes meleeSize, which PlayerCombat uses as the sword scale, even though the
-            // log says damage.
-            Debug.Log("Player melee attack damage increased by 0.5 to " + GameManager.Instance.Stats.meleeSize);
+            // This changes meleeSize, which PlayerCombat uses as the sword scale.
+            Debug.Log("Player melee attack size increased by 0.5 to " + GameManager.Instance.Stats.meleeSize);
         }
         if (Input.GetKeyDown(KeyCode.F6))
         {

@@ -47,7 +47,6 @@ namespace UnityEngine
         }
 
         public void SetFloat(string name, float value) => floats[name] = value;
-        public float GetFloat(string name) => floats.TryGetValue(name, out var v) ? v : 0f;
 
         public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) =>
             new AnimatorStateInfo(current?.name, current?.length ?? 0f);
@@ -83,7 +82,6 @@ namespace UnityEngine
 
     public class SpriteRenderer : Component
     {
-        public Sprite sprite { get; set; }
         public bool flipX { get; set; }
         public Bounds bounds => new Bounds(transform.position, transform.lossyScale);
     }
