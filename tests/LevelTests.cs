@@ -88,6 +88,26 @@ public class LevelTests
     }
 
     [Fact]
+    public void SpinSlashHitsAllAroundAndThrustFliesAwayFromThePlayer()
+    {
+        var waves = Play.Level();
+        var left = Spawn(waves.archerPrefab, -0.8f, 0f);
+        var right = Spawn(waves.archerPrefab, 1.2f, 0f);
+        GameManager.Instance.UpgradeToSpinSlash();
+        Play.Aim(2f, 0f);
+        Play.Run("down Mouse0", "wait 1.3", "up Mouse0");
+        Assert.Equal((0, 0), (left.currentHealth, right.currentHealth));
+
+        GameManager.Instance.UpgradeToThrust();
+        Play.Run("down Mouse0");
+        var sword = Watch("Sword(Clone)", 1f).Single();
+        Assert.Null(sword.transform.parent);
+        float x = sword.transform.position.x;
+        Play.Run("wait 0.1", "up Mouse0");
+        Assert.Equal(x + 1f, sword.transform.position.x, 1);
+    }
+
+    [Fact]
     public void BowHurtsMagesFullArchersAThirdAndKnightsNot()
     {
         var waves = Play.Level();
