@@ -98,7 +98,8 @@ public static class Host
         Console.WriteLine("No active slider or dropdown named " + name);
     }
 
-    static GameObject[] FindAll(string name)
+    /// <summary>Every active object of that name, at any depth.</summary>
+    public static GameObject[] FindAll(string name)
     {
         var found = new List<GameObject>();
         foreach (var root in Engine.Roots())

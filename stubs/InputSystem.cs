@@ -49,7 +49,6 @@ namespace UnityEngine.InputSystem
         internal static readonly List<InputAction> enabledActions = new List<InputAction>();
 
         readonly List<(string part, KeyCode key, string control)> bindings = new List<(string, KeyCode, string)>();
-        readonly InputActionType type;
         bool composite, active;
         Vector2 vector;
 
@@ -59,7 +58,6 @@ namespace UnityEngine.InputSystem
         public InputAction(string name = null, InputActionType type = InputActionType.Value, string binding = null)
         {
             this.name = name;
-            this.type = type;
             if (binding != null)
                 AddBinding(binding);
         }

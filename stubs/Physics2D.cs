@@ -82,13 +82,14 @@ namespace UnityEngine
 
             var cols = Colliders();
             var boxes = cols.ConvertAll(c => c.WorldBounds());
+            var bodies = cols.ConvertAll(c => c.Body);
             var now = new HashSet<(int, int)>();
             var enters = new List<(Collider2D, Collider2D)>();
             for (int i = 0; i < cols.Count; i++)
                 for (int j = i + 1; j < cols.Count; j++)
                 {
                     Collider2D a = cols[i], b = cols[j];
-                    if (!(a.isTrigger || b.isTrigger) || a.Body == b.Body || !boxes[i].Intersects(boxes[j]))
+                    if (!(a.isTrigger || b.isTrigger) || bodies[i] == bodies[j] || !boxes[i].Intersects(boxes[j]))
                         continue;
                     var key = a.id < b.id ? (a.id, b.id) : (b.id, a.id);
                     now.Add(key);

@@ -41,23 +41,7 @@ static class Play
     public static void Aim(float x, float y) =>
         Run(string.Format(CultureInfo.InvariantCulture, "mouse {0} {1}", 960f + x * 108f, 540f + y * 108f));
 
-    /// <summary>Every active object of that name, at any depth.</summary>
-    public static List<GameObject> All(string name)
-    {
-        var found = new List<GameObject>();
-        void Visit(Transform t)
-        {
-            if (!t.gameObject.activeSelf)
-                return;
-            if (t.name == name)
-                found.Add(t.gameObject);
-            for (int i = 0; i < t.childCount; i++)
-                Visit(t.GetChild(i));
-        }
-        foreach (var root in Engine.Roots())
-            Visit(root.transform);
-        return found;
-    }
+    public static List<GameObject> All(string name) => new List<GameObject>(Host.FindAll(name));
 
     public static int Count(string name) => All(name).Count;
 }
