@@ -18,7 +18,17 @@ public static class Host
         Engine.Step();
     }
 
+    /// <summary>Runs one command; a mistyped one (unknown key, bad number, missing argument) is answered with a line.</summary>
     public static void Run(string line)
+    {
+        try { Command(line); }
+        catch (Exception e) when (e is FormatException || e is ArgumentException || e is IndexOutOfRangeException)
+        {
+            Console.WriteLine("Bad command: " + line);
+        }
+    }
+
+    static void Command(string line)
     {
         string[] parts = line.Trim().Split(' ', 2);
         string arg = parts.Length > 1 ? parts[1].Trim() : "";

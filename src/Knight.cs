@@ -14,6 +14,7 @@ public class Knight : Enemy
 
     protected override void Start()
     {
+        moveSpeed = GameManager.Instance.PlayerInstance.GetComponent<PlayerController>().moveSpeed;
         base.Start();
 
         hitCircle = GetComponent<CapsuleCollider2D>();
@@ -22,8 +23,6 @@ public class Knight : Enemy
 
         attackRange = 1.5f;
         atkCooldown = 0.75f;
-
-        moveSpeed = GameManager.Instance.PlayerInstance.GetComponent<PlayerController>().moveSpeed;
     }
 
     protected override void PerformAttack()

@@ -90,7 +90,7 @@ namespace UnityEngine
     public class Camera : Behaviour
     {
         public const float ScreenWidth = 1920f, ScreenHeight = 1080f;
-        public float orthographicSize { get; set; } = 5f;
+        public float orthographicSize { get; } = 5f;
 
         public static Camera main => GameObject.FindGameObjectWithTag("MainCamera")?.GetComponent<Camera>();
 

@@ -31,8 +31,7 @@ namespace UnityEngine.InputSystem
     public class InputActionMap
     {
         readonly List<InputAction> actions = new List<InputAction>();
-        public string name { get; }
-        public InputActionMap(string name) { this.name = name; }
+        public InputActionMap(string name) { }
 
         public InputAction AddAction(string name, InputActionType type = InputActionType.Value, string binding = null)
         {
@@ -52,12 +51,10 @@ namespace UnityEngine.InputSystem
         bool composite, active;
         Vector2 vector;
 
-        public string name { get; }
         public event Action<CallbackContext> started, performed, canceled;
 
         public InputAction(string name = null, InputActionType type = InputActionType.Value, string binding = null)
         {
-            this.name = name;
             if (binding != null)
                 AddBinding(binding);
         }

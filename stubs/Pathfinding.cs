@@ -18,7 +18,6 @@ namespace Pathfinding
 
         public Vector3 destination
         {
-            get => target ?? new Vector3(float.PositiveInfinity, float.PositiveInfinity, float.PositiveInfinity);
             set => target = value;
         }
 

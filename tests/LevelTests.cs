@@ -186,7 +186,10 @@ public class LevelTests
     public void KnightArcherAndMageEachHurtThePlayer()
     {
         var waves = Play.Level();
-        var knight = Spawn(waves.knightPrefab, 3f, 0f);
+        Play.Run("press F3", "press F3");
+        var knight = Spawn(waves.knightPrefab, 6f, 0f);
+        Play.Run("wait 0.5");
+        Assert.InRange(Vector2.Distance(new Vector2(6f, 0f), knight.transform.position), 1.9f, 2.1f); // the player's speed, 4
         Play.Run("wait 2");
         Assert.Equal(3, GameManager.Instance.CurrentHealth);
         Object.Destroy(knight.gameObject);
