@@ -122,7 +122,7 @@ public class Enemy : MonoBehaviour
             anim.SetTrigger("Hurt");
         }
 
-        if (currentHealth <= 0)
+        if (currentHealth <= 0 && !isDead)
         {
             Die();
         }

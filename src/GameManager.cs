@@ -75,8 +75,8 @@ public class GameManager : MonoBehaviour
         {
             return _currentHealth;
         }
-        // Zero or below stores the raw value and calls Die on every such assignment. Positive
-        // values are capped at MaxHealth.
+        // Zero or below stores the raw value and calls Die, which acts only the first time.
+        // Positive values are capped at MaxHealth.
         set
         {
 
@@ -214,6 +214,8 @@ public class GameManager : MonoBehaviour
 
     private void Die()
     {
+        if (isDead)
+            return;
         isDead = true;
         PlayerInstance.GetComponent<PlayerController>().anim.SetTrigger("Death");
         sndCreate.CreateSound(sndCreate.deathSound);

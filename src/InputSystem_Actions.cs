@@ -43,6 +43,11 @@ public class InputSystem_Actions
             m_Wrapper.m_Player.Enable();
         }
 
+        public void Disable()
+        {
+            m_Wrapper.m_Player.Disable();
+        }
+
         public void SetCallbacks(IPlayerActions instance)
         {
             m_Wrapper.m_Player_Move.started += instance.OnMove;

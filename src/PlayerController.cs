@@ -34,6 +34,12 @@ public class PlayerController : MonoBehaviour, InputSystem_Actions.IPlayerAction
         inputActions.Player.Enable();
     }
 
+    private void OnDestroy()
+    {
+        // Without this the actions stay enabled and keep calling into the destroyed player.
+        inputActions.Player.Disable();
+    }
+
     public void OnMove(InputAction.CallbackContext context)
     {
         //reads the wasd key

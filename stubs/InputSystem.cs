@@ -1,5 +1,5 @@
 // Stand-in for Unity's Input System (UnityEngine.InputSystem): actions built from binding paths
-// ("<Keyboard>/w", "<Mouse>/leftButton", a 2DVector composite) that, once enabled, call
+// ("<Keyboard>/w", "<Mouse>/leftButton", a 2DVector composite) that, while enabled, call
 // started/performed/canceled when the host presses or releases their keys; Mouse.current.position.
 using System;
 using System.Collections.Generic;
@@ -41,6 +41,8 @@ namespace UnityEngine.InputSystem
         }
 
         public void Enable() => actions.ForEach(a => a.Enable());
+
+        public void Disable() => actions.ForEach(a => a.Disable());
     }
 
     public class InputAction
@@ -91,6 +93,8 @@ namespace UnityEngine.InputSystem
             if (!enabledActions.Contains(this))
                 enabledActions.Add(this);
         }
+
+        public void Disable() => enabledActions.Remove(this);
 
         internal static void KeyChanged(KeyCode key)
         {

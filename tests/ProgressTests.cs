@@ -126,6 +126,7 @@ public class ProgressTests
     public void GameOverShowsWaveAndScoreAndStartsAfresh()
     {
         Play.Level(waves: true);
+        var firstController = Play.Player.GetComponent<PlayerController>();
         Play.Run("wait 4");
         GameObject.FindGameObjectsWithTag("Knight").Concat(GameObject.FindGameObjectsWithTag("Mage"))
             .First().GetComponent<Enemy>().TakeDamage(3);
@@ -140,7 +141,9 @@ public class ProgressTests
         Assert.Equal(4, Game.CurrentHealth);
         Assert.False(Game.isDead);
 
-        Play.Run("click Start");
+        Play.Run("click Start", "press Alpha2");
+        Assert.Equal(WeaponType.Bow, Play.Player.GetComponent<PlayerController>().currentWeapon);
+        Assert.Equal(WeaponType.Sword, firstController.currentWeapon);
         Game.CurrentHealth = 0;
         Play.Run("wait 3.1", "click Main Menu");
         Assert.Equal("MainMenu", SceneManager.GetActiveScene().name);
