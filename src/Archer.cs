@@ -45,9 +45,8 @@ public class Archer : Enemy
         Quaternion rotation = Quaternion.Euler(0, 0, angle);
 
         //Spawn arrow and set its direction
-        Vector2 spawnPos = (Vector2)transform.position;
         // The arrow spawns from the sprite's visual centre rather than the transform pivot.
-        spawnPos = GetComponent<SpriteRenderer>().bounds.center;
+        Vector2 spawnPos = GetComponent<SpriteRenderer>().bounds.center;
 
         GameObject arrow = Instantiate(arrowPrefab, spawnPos, rotation);
 

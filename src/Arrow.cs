@@ -22,9 +22,9 @@ public class Arrow : MonoBehaviour
         // Rotate arrow to face travel direction
         float angle = Mathf.Atan2(direction.y, direction.x) * Mathf.Rad2Deg;
         // The 3 s lifetime also covers arrows that never hit a wall.
-        Destroy(gameObject, 3.0f);  // just in case
+        Destroy(gameObject, 3.0f);
         // The -45° offset is there because the arrow sprite is drawn pointing diagonally.
-        transform.rotation = Quaternion.Euler(0, 0, angle-45f); // -45 because of the arrow's beginning rotation
+        transform.rotation = Quaternion.Euler(0, 0, angle-45f);
     }
 
     private void Update()
@@ -36,19 +36,19 @@ public class Arrow : MonoBehaviour
     {
         if(other.CompareTag("Mage"))
         {
-            Enemy combat = other.GetComponent<Enemy>();
+            Enemy enemy = other.GetComponent<Enemy>();
             Debug.Log("Arrow hit mage");
-            combat.TakeDamage(GameManager.Instance.Stats.bowDmg);
+            enemy.TakeDamage(GameManager.Instance.Stats.bowDmg);
             sndCreate.CreateSound(sndCreate.bowHit);
             piercedTargets++;
             
         }
         if(other.CompareTag("Archer"))
         {
-            Enemy combat = other.GetComponent<Enemy>();
+            Enemy enemy = other.GetComponent<Enemy>();
             Debug.Log("Arrow hit Archer");
             // This uses integer division, so a bowDmg of 5 deals 1, and anything below 3 deals 0.
-            combat.TakeDamage(GameManager.Instance.Stats.bowDmg/3);
+            enemy.TakeDamage(GameManager.Instance.Stats.bowDmg/3);
             sndCreate.CreateSound(sndCreate.bowHit);
             piercedTargets++;
         }

@@ -66,7 +66,7 @@ public class Enemy : MonoBehaviour
         // cooldown attacks on the first frame in range.
         attackTimer += Time.deltaTime;
 
-        Vector2 myPosition = (Vector2)transform.position;
+        Vector2 myPosition = transform.position;
 
         if (CompareTag("Knight"))
         {
@@ -74,7 +74,7 @@ public class Enemy : MonoBehaviour
             myPosition = GetComponent<SpriteRenderer>().bounds.center;
         }
 
-        float distance = Vector2.Distance(myPosition, player.transform.position);
+        float distance = Vector2.Distance(myPosition, player.position);
 
         //Attack!!!!!
         if (distance <= attackRange && attackTimer >= atkCooldown)
@@ -97,13 +97,13 @@ public class Enemy : MonoBehaviour
             {
                 if (path.desiredVelocity.x != 0) //Prevent flipping when not moving
                 {
-                    Vector3 sx = transform.localScale;
+                    Vector3 scale = transform.localScale;
 
                     // Only the sign follows movement and the size is kept. For example, a scale of
                     // 2 moving left becomes -2.
-                    sx.x = Mathf.Sign(path.desiredVelocity.x) * Mathf.Abs(sx.x);
+                    scale.x = Mathf.Sign(path.desiredVelocity.x) * Mathf.Abs(scale.x);
 
-                    transform.localScale = sx;
+                    transform.localScale = scale;
                 }
             }
             path.destination = player.position;

@@ -41,10 +41,10 @@ public class Explosion : MonoBehaviour
     {
         if(other.CompareTag("Mage"))
         {
-            Enemy combat = other.GetComponent<Enemy>();
+            Enemy enemy = other.GetComponent<Enemy>();
             Debug.Log("Fireball hit mage");
             // This uses integer division, so a spellDmg below 3 does no damage to a Mage.
-            combat.TakeDamage(GameManager.Instance.Stats.spellDmg/3);
+            enemy.TakeDamage(GameManager.Instance.Stats.spellDmg/3);
             sndCreate.CreateSound(sndCreate.fireHitSound);
             
         }
@@ -55,11 +55,11 @@ public class Explosion : MonoBehaviour
         }
         if(other.CompareTag("Knight"))
         {
-            Enemy combat = other.GetComponent<Enemy>();
+            Enemy enemy = other.GetComponent<Enemy>();
             Debug.Log("Fireball hit Knight");
             // Each enemy collider is hit at most once per entry. There is no single-hit flag, so
             // several enemies can all be damaged.
-            combat.TakeDamage(GameManager.Instance.Stats.spellDmg);
+            enemy.TakeDamage(GameManager.Instance.Stats.spellDmg);
             sndCreate.CreateSound(sndCreate.fireHitSound);
         }
     }

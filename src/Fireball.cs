@@ -44,7 +44,7 @@ public class Fireball : MonoBehaviour
     private IEnumerator ColliderOn()
     {
         yield return new WaitForSeconds(0.1f);
-        this.GetComponent<CircleCollider2D>().enabled = true;
+        GetComponent<CircleCollider2D>().enabled = true;
     }
 
     private void ScaleCollider(float scale)

@@ -38,7 +38,7 @@ public class MageSpell : MonoBehaviour
 
         // Destroy runs even when there is no hitbox, so every instance is still cleaned up after
         // DisableHitbox.
-        Destroy(this.gameObject, 0.2f);
+        Destroy(gameObject, 0.2f);
     }
 
     private void OnTriggerEnter2D(Collider2D other)

@@ -176,8 +176,7 @@ public class PlayerCombat : MonoBehaviour
 
         // This is zero if the cursor is exactly on the player, and then projectiles spawn with no
         // direction.
-        Vector2 direction = ((Vector2)(mouseWorldPos - transform.position)).normalized;
-        return direction;
+        return ((Vector2)(mouseWorldPos - transform.position)).normalized;
     }
 
     private void Update()

@@ -67,8 +67,7 @@ public class PlayerController : MonoBehaviour, InputSystem_Actions.IPlayerAction
         if (!context.performed)
             return;
 
-        var control = context.control;
-        string keyName = control.name;
+        string keyName = context.control.name;
 
         //alternative is to use if statements
         switch (keyName)

@@ -2,20 +2,20 @@ using UnityEngine;
 
 public class SoundPlayer : MonoBehaviour
 {
-    private AudioSource audSou;
+    private AudioSource audioSource;
     // Start is called before the first frame update
     void Start()
     {
-        audSou = GetComponent<AudioSource>();
+        audioSource = GetComponent<AudioSource>();
     }
 
     // Update is called once per frame
     void Update()
     {
         // The source must start playing by the first Update, or its object is destroyed at once.
-        if(!audSou.isPlaying)
+        if(!audioSource.isPlaying)
         {
-            Destroy(this.gameObject);
+            Destroy(gameObject);
         }
     }
 }
